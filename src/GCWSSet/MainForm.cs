@@ -299,10 +299,10 @@ namespace GCWSSet
 
             if (message.Length > 0)
             {
-                // AppendLine ends every message with Environment.NewLine, which is "\r\n" (two
-                // characters) on Windows. Removing the last two characters drops only the final
-                // line break. For example, "A\r\nB\r\n" becomes "A\r\nB".
-                message.Remove(message.Length - 2, 2);
+                // AppendLine ends every message with Environment.NewLine ("\r\n" on Windows, "\n"
+                // under Mono). Removing its length drops only the final line break. For example,
+                // "A\r\nB\r\n" becomes "A\r\nB".
+                message.Remove(message.Length - Environment.NewLine.Length, Environment.NewLine.Length);
 
                 MessageBox.Show(
                     this,
@@ -382,6 +382,9 @@ namespace GCWSSet
             regKey.SetValue(RegConstants.ProxyPort, userSettings.ProxyPort, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(RegConstants.ProxyUserID, userSettings.ProxyUserID, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(RegConstants.ProxyPassword, CryptoUtilities.EncryptString(userSettings.ProxyPassword), Microsoft.Win32.RegistryValueKind.String);
+            // Closing the key writes the values out at once. Mono otherwise writes its registry
+            // files a few seconds later, after the library may already have read them.
+            regKey.Close();
 
             return true;
         }
