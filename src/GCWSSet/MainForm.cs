@@ -117,7 +117,7 @@ namespace GCWSSet
             // CreateSubKey opens HKLM for writing and creates the key when it is absent, so even a
             // read needs write access. Without access it throws rather than returning null, and
             // the caller's catch handles that.
-            var regKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(RegConstants.PelsaVelCKey);
+            using var regKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(RegConstants.PelsaVelCKey);
             if (regKey == null)
             {
                 MessageBox.Show(
@@ -353,7 +353,9 @@ namespace GCWSSet
             if (userSettings == null)
                 throw new ArgumentNullException("userSettings");
 
-            var regKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(RegConstants.PelsaVelCKey);
+            // Disposing the key at the end writes the values out at once. Mono otherwise writes its
+            // registry files a few seconds later, after the library may already have read them.
+            using var regKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(RegConstants.PelsaVelCKey);
             if (regKey == null)
             {
                 MessageBox.Show(
@@ -382,9 +384,6 @@ namespace GCWSSet
             regKey.SetValue(RegConstants.ProxyPort, userSettings.ProxyPort, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(RegConstants.ProxyUserID, userSettings.ProxyUserID, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(RegConstants.ProxyPassword, CryptoUtilities.EncryptString(userSettings.ProxyPassword), Microsoft.Win32.RegistryValueKind.String);
-            // Closing the key writes the values out at once. Mono otherwise writes its registry
-            // files a few seconds later, after the library may already have read them.
-            regKey.Close();
 
             return true;
         }
@@ -464,7 +463,7 @@ namespace GCWSSet
             {
                 // OpenSubKey opens read-only and returns null when the key is absent. Unlike
                 // LoadUserSettings, it never creates the key.
-                var regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegConstants.PelsaVelCKey);
+                using var regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegConstants.PelsaVelCKey);
                 if (regKey != null)
                 {
                     userID = regKey.GetValue(RegConstants.ServiceUserID, "").ToString();

@@ -467,11 +467,15 @@ namespace ACT.PelsaVelC
                                              int nNumBufferSize,
                                              [In, Out] ActZipItem[] lpZipAddressData);
 
+            /// <summary>
+            /// A StringBuilder cannot be marshaled as a return value, so the returned char* of this
+            /// and ACT_GEOC_ExpandZipCode comes back as an IntPtr.
+            /// </summary>
             [DllImport("PelsaVelC.dll", CharSet = CharSet.Ansi, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-            public static extern StringBuilder ACT_GEOC_NormalizeZipCode(StringBuilder szZipCode);
+            public static extern IntPtr ACT_GEOC_NormalizeZipCode(StringBuilder szZipCode);
 
             [DllImport("PelsaVelC.dll", CharSet = CharSet.Ansi, BestFitMapping = false, ThrowOnUnmappableChar = true)]
-            public static extern StringBuilder ACT_GEOC_ExpandZipCode(StringBuilder szZipCode, int nMaxBufferSize);
+            public static extern IntPtr ACT_GEOC_ExpandZipCode(StringBuilder szZipCode, int nMaxBufferSize);
 
             /// <summary>
             /// A plain String is used because the code is input only. The result comes back through
